@@ -13,7 +13,6 @@ using System.Resources;
 
 internal class MainClass
 {
-	static ScriptEngine se;
 	public static Dictionary<string, Assembly> list;
 	static ResourceManager rm;
 
@@ -53,19 +52,19 @@ internal class MainClass
 		var pm = new PluginManager ();
 		// These keys must match the FullName of each assembly loaded in the static constructor
 		// exactly; a mismatch throws KeyNotFoundException.
-		pm.LoadAsStandard (list ["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Crypto.dll");
-		pm.LoadAsStandard (list ["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
-		pm.LoadAsStandard (list ["Produire.SystemInfo, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.SystemInfo.dll");
+		pm.LoadAsStandard (list ["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.Crypto.dll");
+		pm.LoadAsStandard (list ["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.File.dll");
+		pm.LoadAsStandard (list ["Produire.SystemInfo, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.SystemInfo.dll");
 		pm.LoadAsStandard (list ["Produire.Web, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.Web.dll");
-		pm.LoadAsStandard (list ["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
-		pm.LoadAsStandard (list ["Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Network.dll");
+		pm.LoadAsStandard (list ["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.WinControl.dll");
+		pm.LoadAsStandard (list ["Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "Produire.Network.dll");
 
 
 
 
 			var entryAssembly = Assembly.GetEntryAssembly ();
 
-			se = new ScriptEngine ();
+			var se = new ScriptEngine ();
 			se.ApplicationArguments = args;
 			se.SetDreamer ();
 			var src = SourceUnit.Load(entryAssembly, "Now Listening", new string[]{ "Now Listening.rdrx", "Now Listening1.rdrx", });
