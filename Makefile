@@ -5,6 +5,9 @@ PLUGINS = $(foreach p,Crypto File SystemInfo Web WinControl Network,build/Produi
 
 all: bin/Launcher.exe bin/iTunesInfo.exe build/iTunes.exe
 
+test: all
+	xvfb-run -a bash tests/run
+
 clean:
 	rm -rf bin build
 
@@ -37,4 +40,4 @@ bin/Launcher.exe: 001_part/src/MainClass.cs build/PApplication.resources | bin
 	$(MCS) -r:System.Windows.Forms -r:build/ProduireCore.dll $(PLUGINS:%=-r:%) \
 		-resource:build/PApplication.resources,"Now Listening.PApplication.resources" -out:$@ $<
 
-.PHONY: all clean
+.PHONY: all test clean
