@@ -93,16 +93,16 @@ class iTunesInfoCls
 		if (iTunesRunningNow()) {
 			//iTunesが起動している場合
 			Running = true;
-			// Created only after the process scan finds the player, so a helper run while the
-			// player is closed does not start it through COM.
-			iTunesLib.iTunesApp waitItunes	// itunes の親インスタンス
-				= new iTunesLib.iTunesApp();    // モジュールをロード
-			iTunesLib.IITTrack track =		// C# の変数は参照型なので、
-				waitItunes.CurrentTrack;		//  win32 版より簡潔に記述できる。
-
 			// If there is no current track or any COM call throws, everything falls back to the
 			// same values as when the player is not running, except Running.
 			try {
+				// Created only after the process scan finds the player, so a helper run while the
+				// player is closed does not start it through COM.
+				iTunesLib.iTunesApp waitItunes	// itunes の親インスタンス
+					= new iTunesLib.iTunesApp();    // モジュールをロード
+				iTunesLib.IITTrack track =		// C# の変数は参照型なので、
+					waitItunes.CurrentTrack;		//  win32 版より簡潔に記述できる。
+
 				// 情報をアサイン
 				TrackName = track.Name;
 				TrackAlbum = track.Album;

@@ -2,6 +2,7 @@
 // here, iTunesApp reads the stand-in player's state from iTunes.state in the temp folder, a state
 // word on the first line, then the current track's name, album, artist and genre.
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace iTunesLib
 {
@@ -32,9 +33,13 @@ namespace iTunesLib
 			}
 		}
 
-		// No track lines after the state word: the player has no current track.
+		// No track lines after the state word: the player has no current track. A player busy with
+		// a dialog (state word busy) rejects the call, as the real one does over COM.
 		public IITTrack CurrentTrack {
-			get { return state.Length < 5 ? null : new Track { Name = state[1], Album = state[2], Artist = state[3], Genre = state[4] }; }
+			get {
+				if (state.Length > 0 && state[0] == "busy") throw new COMException("The player is busy.");
+				return state.Length < 5 ? null : new Track { Name = state[1], Album = state[2], Artist = state[3], Genre = state[4] };
+			}
 		}
 
 		class Track : IITTrack
