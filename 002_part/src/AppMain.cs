@@ -154,9 +154,12 @@ class iTunesInfoCls
 			//プロセス名
 			try {
 				// Reading MainModule throws Win32Exception for processes we cannot open (system or
-				// other users' processes); those get an empty name and are skipped.
+				// other users' processes), and InvalidOperationException for one that has exited
+				// since the list was taken; those get an empty name and are skipped.
 				fileName = p.MainModule.FileName; 
 			} catch (System.ComponentModel.Win32Exception){
+				fileName = ""; 
+			} catch (InvalidOperationException){
 				fileName = ""; 
 			}
 			if(0 < fileName.Length ){
