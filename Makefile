@@ -1,4 +1,4 @@
-# Builds the launcher (001_part) and the player-info helper (002_part) into bin/ on Mono; the
+# Builds the launcher (Launcher/) and the player-info helper (iTunesInfo/) into bin/ on Mono; the
 # launcher's stand-in runtime and the stand-in player go to build/.
 MCS = mcs -nologo
 PLUGINS = $(foreach p,Crypto File SystemInfo Web WinControl Network,build/Produire.$(p).dll)
@@ -17,7 +17,7 @@ bin build:
 bin/iTunesLib.dll: stubs/iTunesLib/iTunesLib.cs | bin
 	$(MCS) -t:library -out:$@ $<
 
-bin/iTunesInfo.exe: 002_part/src/AppMain.cs bin/iTunesLib.dll
+bin/iTunesInfo.exe: iTunesInfo/src/AppMain.cs bin/iTunesLib.dll
 	$(MCS) -r:System.Windows.Forms -r:bin/iTunesLib.dll -out:$@ $<
 
 # The stand-in player: a plain native program under the player's file name.
@@ -33,10 +33,10 @@ build/Produire.%.dll: stubs/Produire/Plugin.cs | build
 build/utopiat%.dll: stubs/Produire/Plugin.cs | build
 	$(MCS) -t:library -out:$@ $<
 
-build/PApplication.resources: 001_part/src/PApplication.resx build/ProduireCore.dll build/utopiatHost.dll build/utopiatControl.dll $(PLUGINS)
-	cd 001_part/src && resgen PApplication.resx ../../$@
+build/PApplication.resources: Launcher/src/PApplication.resx build/ProduireCore.dll build/utopiatHost.dll build/utopiatControl.dll $(PLUGINS)
+	cd Launcher/src && resgen PApplication.resx ../../$@
 
-bin/Launcher.exe: 001_part/src/MainClass.cs build/PApplication.resources | bin
+bin/Launcher.exe: Launcher/src/MainClass.cs build/PApplication.resources | bin
 	$(MCS) -r:System.Windows.Forms -r:build/ProduireCore.dll $(PLUGINS:%=-r:%) \
 		-resource:build/PApplication.resources,"Now Listening.PApplication.resources" -out:$@ $<
 
