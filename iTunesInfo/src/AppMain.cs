@@ -98,10 +98,10 @@ class iTunesInfoCls
 			try {
 				// Created only after the process scan finds the player, so a helper run while the
 				// player is closed does not start it through COM.
-				iTunesLib.iTunesApp waitItunes	// itunes の親インスタンス
+				iTunesLib.iTunesApp itunes	// itunes の親インスタンス
 					= new iTunesLib.iTunesApp();    // モジュールをロード
 				iTunesLib.IITTrack track =		// C# の変数は参照型なので、
-					waitItunes.CurrentTrack;		//  win32 版より簡潔に記述できる。
+					itunes.CurrentTrack;		//  win32 版より簡潔に記述できる。
 
 				// 情報をアサイン
 				TrackName = track.Name;
@@ -110,7 +110,7 @@ class iTunesInfoCls
 				TrackGenre = track.Genre;
 				// Any state other than playing, such as paused or fast-forwarding, counts as
 				// paused while a track is loaded.
-				if (waitItunes.PlayerState == 
+				if (itunes.PlayerState == 
 					iTunesLib.ITPlayerState.ITPlayerStatePlaying) {
 					Pausing = false;		//演奏中
 				} else {
@@ -145,10 +145,10 @@ class iTunesInfoCls
 		ArrayList iTunesProcess = new ArrayList();
 
 		//プロセスチェック
-		Process[] allProcecesses = Process.GetProcesses();
-		for (int i = 0; i < allProcecesses.Length; i++){
+		Process[] allProcesses = Process.GetProcesses();
+		for (int i = 0; i < allProcesses.Length; i++){
 
-			Process p = allProcecesses[i];
+			Process p = allProcesses[i];
 			string fileName = ""; 
 
 			//プロセス名
